@@ -1,0 +1,15 @@
+using SciChart.Charting.Model.DataSeries;
+using System.ComponentModel;
+
+namespace ML.GraphManager
+{
+    public class MyMetadata : IPointMetadata, INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Read by SelectedPointPaletteProvider to decide which bars get the selected fill.
+        /// </summary>
+        public bool IsSelected { get; set; }
+    }
+}
