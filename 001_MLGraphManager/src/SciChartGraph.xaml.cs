@@ -277,6 +277,7 @@ namespace ML.GraphManager
         public SciChartGraph()
         {
             InitializeComponent();
+            this.sciChart.PreviewMouseRightButtonUp += SciChartUC_PreviewMouseRightButtonUp;
         }
 
         /// <summary>
@@ -1683,6 +1684,12 @@ namespace ML.GraphManager
         }
 
         public event RightClickEventHandler OnRightMouseClick;
+        private void SciChartUC_PreviewMouseRightButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            if (OnRightMouseClick != null)
+                OnRightMouseClick(sender);
+        }
+
         private void SciChartUC_MouseMove(object sender, System.Windows.Input.MouseEventArgs e)
         {
             System.Windows.Point relativePosition = e.GetPosition(this.sciChart.ModifierSurface as System.Windows.UIElement);
@@ -2509,6 +2516,7 @@ namespace ML.GraphManager
                         sciChart.RenderableSeries.Add(candle);
                         break;
                   case AnnotationType.LineSeries:
+                  default:
                         var lineRenderableSeries = new FastLineRenderableSeries() { StrokeThickness = 1, DataSeries = data, Stroke = style.color, PointMarker = GetPointMarker(style.pointMarker, style.color, style.Fill) };
                         // A dash pattern is used only when it starts with a positive length.
                         if (style.dashArray != null)

@@ -1,5 +1,6 @@
 using Fenlato.OSFPXD.DotNet;
 using ML.GraphManager;
+using OSFP_XD.UserControls;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -8,7 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
-namespace OSFP_XD
+namespace OSFP_XD.ExtendedWindows
 {
 
     /// <summary>

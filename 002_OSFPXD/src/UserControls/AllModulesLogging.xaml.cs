@@ -36,6 +36,8 @@ namespace OSFP_XD.UserControls
             // The XAML binds {Binding ElapsedTime} with no source, so it resolves against this
             // control.
             DataContext = this;
+            timer.Elapsed += Timer_Elapsed;
+            timer.Interval = 1000;
         }
 
         private void Timer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
@@ -125,7 +127,7 @@ namespace OSFP_XD.UserControls
             btn_startLogging.IsEnabled = true;
 
             ElapsedTime = 0;
-
+            timer.Start();
         }
 
         /// <summary>
@@ -133,6 +135,7 @@ namespace OSFP_XD.UserControls
         /// </summary>
         public void StopLogging()
         {
+            timer.Stop();
             btn_startLogging.Content = "Start Logging";
 
             btn_ExportLog.IsEnabled = true;

@@ -313,7 +313,7 @@ namespace OSFP_XD.UserControls
         private void tbox_pageNum_GotFocus(object sender, RoutedEventArgs e)
         {
             // Only that exact text is cleared; any other text stays, but it is switched to black.
-            if (tbox_pageNum.Text.ToString() == "Please enter page number") tbox_pageNum.Clear();
+            if (tbox_pageNum.Text.ToString() == "Page Number") tbox_pageNum.Clear();
             tbox_pageNum.Foreground = Brushes.Black;
         }
         #endregion

@@ -527,8 +527,8 @@ namespace OSFP_XD.UserControls
             if (_graphLog.Count == 0)
                 return;
             double[] xValues = _graphLog.Select(gl => gl.second).ToArray();
-            double minY = double.MinValue;
-            double maxY = double.MaxValue;
+            double minY = double.MaxValue;
+            double maxY = double.MinValue;
 
             if (_tvtSelected)
             {

@@ -13,7 +13,7 @@ namespace OSFP_XD.UserControls
 {
     public delegate void ExportLogHandler(object sender, ExportLogEventArgs e);
 
-    public class NumericUpDown : UserControl, INotifyPropertyChanged, IComponentConnector
+    public partial class NumericUpDown : UserControl, INotifyPropertyChanged, IComponentConnector
     {
         public static DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(double), typeof(NumericUpDown), new PropertyMetadata(0.0));
         private double _step = 1.0;
@@ -137,50 +137,5 @@ namespace OSFP_XD.UserControls
         {
             txt.SelectAll();
         }
-
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (_contentLoaded)
-            {
-                return;
-            }
-            _contentLoaded = true;
-            Uri resourceLocator = new Uri("/OSFP-XD;component/usercontrols/numericupdown.xaml", UriKind.Relative);
-            Application.LoadComponent(this, resourceLocator);
-        }
-
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-                case 1:
-                    this.txt = (TextBox)target;
-                    this.txt.PreviewKeyDown += new KeyEventHandler(this.Txt_PreviewKeyDown);
-                    this.txt.PreviewTextInput += new TextCompositionEventHandler(this.Txt_PreviewTextInput);
-                    this.txt.GotFocus += new RoutedEventHandler(this.Txt_GotFocus);
-                    return;
-                case 2:
-                    this.up = (Button)target;
-                    this.up.Click += new RoutedEventHandler(this.Up_Click);
-                    return;
-                case 3:
-                    this.down = (Button)target;
-                    this.down.Click += new RoutedEventHandler(this.Down_Click);
-                    return;
-                default:
-                    _contentLoaded = true;
-                    return;
-            }
-        }
-
-        internal TextBox txt;
-        internal Button up;
-        internal Button down;
-        private bool _contentLoaded;
     }
 }

@@ -1,0 +1,6 @@
+namespace OSFP_XD.Classes
+{
+    public class MonitoringParams
+    {
+    }
+}
