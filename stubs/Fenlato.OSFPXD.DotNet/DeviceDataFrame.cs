@@ -7,8 +7,8 @@ namespace Fenlato.OSFPXD.DotNet
         public double[] temperature = new double[4];
         public double[] shellTemperature = new double[3];
         /// <summary>
-        /// Module power in W.
+        /// Module power in W; a property, since the card binds to it.
         /// </summary>
-        public double MPD;
+        public double MPD { get; set; }
     }
 }
