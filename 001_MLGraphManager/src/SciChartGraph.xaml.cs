@@ -281,8 +281,8 @@ namespace ML.GraphManager
         }
 
         /// <summary>
-        /// Draws or replaces the main curve in series slot 0. Empty input is ignored. For
-        /// Histogram, only the series type is switched here; the data assignment below is skipped.
+        /// Draws or replaces the main curve in series slot 0. Empty input is ignored. Colour
+        /// density builds its own series, so the data assignment below is skipped for it.
         /// </summary>
         public void Draw(string curveName, double[] x, double[] y, InitialGraphType initialGraphType, System.Nullable<System.Windows.Media.Color> c = null)
         {
@@ -375,7 +375,7 @@ namespace ML.GraphManager
                     break;
             }
 
-            if (initialGraphType != InitialGraphType.Histogram)
+            if (initialGraphType != InitialGraphType.SmoothedColorDensitySeries)
             {
                 // Updates are suspended so that the data, stroke and range changes render once.
                 using (sciChart.SuspendUpdates())
@@ -684,7 +684,7 @@ namespace ML.GraphManager
                         Y2 = y2, //vertical
                         IsEditable = false,
                         Name = name + "Line",
-                        YAxisId = _YAxisIndex.ToString()
+                        YAxisId = getCurveYAxisId(_YAxisIndex)
                     };
 
                     annotation.Add(subLine.Name);
