@@ -537,9 +537,9 @@ namespace ML.GraphManager
                     }
                 }
 
-                // The counts may be replaced here, by the colour-graded histogram or by
-                // GenerateHistogram, before they are cached.
-                getHistogramGrid(ref grid);
+                // Outside colour-graded mode GenerateHistogram replaces the counts here, before
+                // they are cached. Colour-graded mode keeps them as its histogram.
+                if (!isColorGraded) getHistogramGrid(ref grid);
 
                 // InitialGrid and InitialHistogramGrid are the same array object as grid. The
                 // normalisation below therefore divides that single array, but it runs twice per
@@ -594,8 +594,7 @@ namespace ML.GraphManager
                 {
                     // The first use builds the caches by running AdjustPointsInDrawing on the full
                     // data extent. IsFirstDrawFinished is cleared so that the call takes the build
-                    // branch, and it is restored after. This re-enters AdjustPointsInDrawing from
-                    // inside it.
+                    // branch, and it is restored after.
                     if (InitialHistogramGrid == null)
                     {
                         IsFirstDrawFinished = false;
