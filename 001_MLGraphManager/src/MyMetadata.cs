@@ -7,9 +7,19 @@ namespace ML.GraphManager
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
+        private bool isSelected;
         /// <summary>
         /// Read by SelectedPointPaletteProvider to decide which bars get the selected fill.
         /// </summary>
-        public bool IsSelected { get; set; }
+        public bool IsSelected
+        {
+            get { return isSelected; }
+            set
+            {
+                isSelected = value;
+                if (PropertyChanged != null)
+                    PropertyChanged(this, new PropertyChangedEventArgs("IsSelected"));
+            }
+        }
     }
 }

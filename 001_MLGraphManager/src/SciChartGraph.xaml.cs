@@ -103,7 +103,7 @@ namespace ML.GraphManager
             set
             {
                 x2Factor = value;
-                if(x2Factor != double.NaN)
+                if(!double.IsNaN(x2Factor))
                     sciChart.XAxes[1].VisibleRange.SetMinMax((double)sciChart.XAxes[0].VisibleRange.Min * x2Factor, (double)sciChart.XAxes[0].VisibleRange.Max * x2Factor);
             }
         }
@@ -301,13 +301,17 @@ namespace ML.GraphManager
             var series = new XyDataSeries<double, double>(x.Length);
             series.Append(x, y);
 
-            // Handlers are attached only on the first draw. Clear() resets firstRun, so after a
-            // clear they are attached again and fire more than once.
+            // Handlers are attached on the first draw, and again after Clear() resets firstRun.
+            // Each is detached first, so it is never attached twice.
             if (firstRun)
             {
+                this.sciChart.XAxes[0].VisibleRangeChanged -= VisibleRangeChanged;
                 this.sciChart.XAxes[0].VisibleRangeChanged += VisibleRangeChanged;
+                this.sciChart.PreviewMouseDown -= SciChartUC_PreviewMouseDown;
                 this.sciChart.PreviewMouseDown += SciChartUC_PreviewMouseDown;
+                this.sciChart.MouseMove -= SciChartUC_MouseMove;
                 this.sciChart.MouseMove += SciChartUC_MouseMove;
+                this.sciChart.PreviewMouseWheel -= OnStopAutoScalingRequestedByGraph;
                 this.sciChart.PreviewMouseWheel += OnStopAutoScalingRequestedByGraph;
             }
 
@@ -325,7 +329,7 @@ namespace ML.GraphManager
                     if (sciChart.RenderableSeries[0].GetType() != typeof(FastMountainRenderableSeries))
                     {
                         sciChart.RenderableSeries.RemoveAt(0);
-                        sciChart.RenderableSeries.Add(new FastMountainRenderableSeries() { AntiAliasing = false });
+                        sciChart.RenderableSeries.Insert(0, new FastMountainRenderableSeries() { AntiAliasing = false });
                     }
                     break;
                 case InitialGraphType.ScatterSeries:
@@ -333,14 +337,14 @@ namespace ML.GraphManager
                     {
                         this.sciChart.RenderableSeries.RemoveAt(0);
                         var scatterRenderableSeries = new XyScatterRenderableSeries() { AntiAliasing = false, PointMarker = new EllipsePointMarker() { Width = 2, Height = 2, Visibility = Visibility.Visible } };
-                        this.sciChart.RenderableSeries.Add(scatterRenderableSeries);
+                        this.sciChart.RenderableSeries.Insert(0, scatterRenderableSeries);
                     }
                     break;
                 case InitialGraphType.LineSeries:
                     if (this.sciChart.RenderableSeries[0].GetType() != typeof(FastLineRenderableSeries))
                     {
                         this.sciChart.RenderableSeries.RemoveAt(0);
-                        this.sciChart.RenderableSeries.Add(new FastLineRenderableSeries() { AntiAliasing = false });
+                        this.sciChart.RenderableSeries.Insert(0, new FastLineRenderableSeries() { AntiAliasing = false });
                     }
                     break;
                 case InitialGraphType.SmoothedColorDensitySeries:
@@ -513,10 +517,9 @@ namespace ML.GraphManager
                     // result as &&.
                     if (InitialY[j] <= maxY & InitialY[j] >= minY)
                     {
-                        // yResult reaches V_PARTITIONS only when InitialY[j] == maxY and rangeY is
-                        // exactly the 1e-10 pad. With any real spread, maxY maps just below
-                        // V_PARTITIONS.
-                        int yResult = (int)((InitialY[j] - minY) * V_PARTITIONS / rangeY);
+                        // With a Y span of about a million or more, the 1e-10 pad is lost in rounding
+                        // and maxY maps to V_PARTITIONS, so it is kept in the last row.
+                        int yResult = Math.Min(V_PARTITIONS - 1, (int)((InitialY[j] - minY) * V_PARTITIONS / rangeY));
                         for (int numberOfPeriods = 0; numberOfPeriods < GridCount; numberOfPeriods++)
                         {
                             // Each source point is replicated once per period, shifted by whole
@@ -541,12 +544,11 @@ namespace ML.GraphManager
                 // they are cached. Colour-graded mode keeps them as its histogram.
                 if (!isColorGraded) getHistogramGrid(ref grid);
 
-                // InitialGrid and InitialHistogramGrid are the same array object as grid. The
-                // normalisation below therefore divides that single array, but it runs twice per
-                // cell.
+                // InitialGrid is the same array object as grid; InitialHistogramGrid is a copy, so
+                // the normalisation below divides each cell of each array once.
                 InitialGrid = grid;
 
-                InitialHistogramGrid = grid;
+                InitialHistogramGrid = (double[,])grid.Clone();
 
                 for (int m = 0; m < V_PARTITIONS; m++)
                 {
@@ -725,6 +727,11 @@ namespace ML.GraphManager
                 }
                 else
                 {
+                    // An annotation added again under its name replaces its curve. The density
+                    // map updates its own series instead.
+                    if (annCurve != null && annotationType != AnnotationType.SmoothedColorDensitySeries)
+                        sciChart.RenderableSeries.Remove(annCurve);
+
                     switch (annotationType)
                     {
                         case AnnotationType.LineAndBoxAnnotation:
@@ -838,12 +845,16 @@ namespace ML.GraphManager
                 InitialX = x.ToList();
                 InitialY = y.ToList();
 
-                // These handlers are attached on every non-line call, so repeated calls add
-                // duplicate subscriptions.
+                // These handlers are attached on every non-line call. Each is detached first, so
+                // repeated calls add no duplicate subscriptions.
+                sciChart.PreviewMouseDown -= SciChartUC_PreviewMouseDown;
                 sciChart.PreviewMouseDown += SciChartUC_PreviewMouseDown;
+                sciChart.MouseMove -= SciChartUC_MouseMove;
                 sciChart.MouseMove += SciChartUC_MouseMove;
+                sciChart.PreviewMouseWheel -= OnStopAutoScalingRequestedByGraph;
                 sciChart.PreviewMouseWheel += OnStopAutoScalingRequestedByGraph;
                 sciChart.XAxes[0].VisibleRangeLimit = sciChart.XAxes[0].VisibleRange;
+                sciChart.XAxes[0].VisibleRangeChanged -= VisibleRangeChanged;
                 sciChart.XAxes[0].VisibleRangeChanged += VisibleRangeChanged;
 
                 // On the first annotation, the placeholder series in slot 0 is dropped.
@@ -1535,7 +1546,7 @@ namespace ML.GraphManager
         public void Clear(string name)
         {
             XyDataSeries<double, double> series = new XyDataSeries<double, double>(0);
-            var curves = GetAllCurves(name);
+            var curves = GetAllCurves(name).ToList();
             foreach (IRenderableSeries curve in curves)
             {
                 curve.DataSeries = series;
@@ -2022,12 +2033,15 @@ namespace ML.GraphManager
 
                     double xRange = xMax - xMin;
                     // DesiredAspectRatio defaults to 0, not NaN, so this branch runs unless NaN
-                    // was assigned.
+                    // was assigned. The raw data extent is taken only when there is one and the
+                    // axis is linear; a log axis keeps its extent in decades.
                     if (!double.IsNaN(desiredAspectRatio))
                     {
-
-                        yMin = InitialY.Min();
-                        yMax = InitialY.Max();
+                        if (InitialY != null && !islog)
+                        {
+                            yMin = InitialY.Min();
+                            yMax = InitialY.Max();
+                        }
                         double percentShiftX = 0;
                         double percentShiftY = 0;
 
@@ -2329,7 +2343,7 @@ namespace ML.GraphManager
             { 
                 var rs = sciChart.RenderableSeries[CurveIndex];
                 var ds = rs.DataSeries;
-                var xyds = (XyDataSeries<double>)ds;
+                var xyds = (XyDataSeries<double, double>)ds;
                 xyds.Append(x, y);
             }
             catch (ArgumentOutOfRangeException) { }
@@ -2484,7 +2498,7 @@ namespace ML.GraphManager
                 curve.YAxisId = getCurveYAxisId(style.YAxisIndex);
 
                 curve.Stroke = style.color;
-                var newData = curve.DataSeries as XyDataSeries<double>;
+                var newData = curve.DataSeries as XyDataSeries<double, double>;
                 // Appending keeps the existing series and its sorted setting. Otherwise the data
                 // series is replaced.
                 if (Append)

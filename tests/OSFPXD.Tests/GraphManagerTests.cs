@@ -60,6 +60,16 @@ namespace OSFPXD.Tests
         }
 
         [Fact]
+        public void SelectingABarTellsTheChartToRedraw()
+        {
+            MyMetadata metadata = new MyMetadata();
+            List<string> changed = new List<string>();
+            metadata.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            metadata.IsSelected = true;
+            Assert.Equal(new[] { "IsSelected" }, changed);
+        }
+
+        [Fact]
         public void WeightedStdMatchesAHandWorkedValue()
         {
             // Mean (3 * 0 + 1 * 10) / 4 = 2.5; variance (3 * 6.25 + 1 * 56.25) / 4 = 18.75.

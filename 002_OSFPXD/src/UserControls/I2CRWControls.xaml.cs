@@ -175,9 +175,8 @@ namespace OSFP_XD.UserControls
                 // The button is disabled for the duration of the read, and the finally block
                 // re-enables it on every path, including return and exceptions.
                 b_ReadSingleByte.IsEnabled = false;
-                // Values outside 0 to 255 throw OverflowException in ToByte and land in the catch
-                // below.
-                byte address = Convert.ToByte(Convert.ToInt32(tb_ByteAddressDecimal.Text));
+                // Parsed as int, so values outside 0 to 255 reach the range check below.
+                int address = Convert.ToInt32(tb_ByteAddressDecimal.Text);
 
                 if (address > 255 || address < 0)
                 {
@@ -185,7 +184,7 @@ namespace OSFP_XD.UserControls
                     MessageBox.Show("Error: Address Required (0 to 255)");
                     return;
                 }
-                OnReadTriggered?.Invoke(address);
+                OnReadTriggered?.Invoke((byte)address);
             }
             catch (FormatException)
             {
@@ -193,7 +192,7 @@ namespace OSFP_XD.UserControls
             }
             catch (OverflowException)
             {
-                // OverflowException could be thrown when the user inputs negative values or values greater than 255 in textbox
+                // OverflowException could be thrown when the user inputs values beyond the int range in textbox
             }
             finally
             {
@@ -211,7 +210,7 @@ namespace OSFP_XD.UserControls
                     MessageBox.Show("Error: Insufficient Data to Write");
                     return;
                 }
-                byte address = Convert.ToByte(Convert.ToInt32(tb_ByteAddressDecimal.Text));
+                int address = Convert.ToInt32(tb_ByteAddressDecimal.Text);
                 // Parsed as base 16, for example "1F" gives 31, and anything above FF overflows in
                 // ToByte.
                 byte data = Convert.ToByte(Convert.ToUInt32(tb_SingleByteHexadecimal.Text, 16));
@@ -222,24 +221,28 @@ namespace OSFP_XD.UserControls
                     MessageBox.Show("Error: Address Required (0 to 255)");
                     return;
                 }
-                // Reached only when both the address and the data parsed as bytes.
-                OnWriteTriggered?.Invoke(address, data);
+                // Reached only when the address is in range and the data parsed as a byte.
+                OnWriteTriggered?.Invoke((byte)address, data);
             }
             catch (ArgumentOutOfRangeException)
             {
                 // ArgumentOutOfRangeException could be thrown when the user inputs hex values less than 0x00 (e.g. 0xFF) in the hex value textbox
+                MessageBox.Show("Error: Address (0 to 255) and Hex Value (00 to FF) Required");
             }
             catch (ArgumentException)
             {
                 // Exception could be thrown when the user inputs a string into the address textbox (e.g. "address")
+                MessageBox.Show("Error: Address (0 to 255) and Hex Value (00 to FF) Required");
             }
             catch (FormatException)
             {
                 // FormatException could be thrown when the user inputs text or null value in textbox
+                MessageBox.Show("Error: Address (0 to 255) and Hex Value (00 to FF) Required");
             }
             catch (OverflowException)
             {
-                // OverflowException could be thrown when the user inputs negative values or values greater than 255 in textbox
+                // OverflowException could be thrown when the user inputs hex values greater than FF, or values beyond the int range
+                MessageBox.Show("Error: Address (0 to 255) and Hex Value (00 to FF) Required");
             }
         }
         #endregion
@@ -249,8 +252,8 @@ namespace OSFP_XD.UserControls
         {
             try
             {
-                byte startAddress = Convert.ToByte(Convert.ToInt32(tb_StartingAddressDecimal.Text));
-                byte endAddress = Convert.ToByte(Convert.ToInt32(tb_EndAddressDecimal.Text));
+                int startAddress = Convert.ToInt32(tb_StartingAddressDecimal.Text);
+                int endAddress = Convert.ToInt32(tb_EndAddressDecimal.Text);
                 if (startAddress > 255 || startAddress < 0 || endAddress > 255 || endAddress < 0)
                 {
                     MessageBox.Show("Error: Address Required (0 to 255)");
@@ -258,7 +261,7 @@ namespace OSFP_XD.UserControls
                 }
                 byte[] values = null;
                 // The handler supplies the bytes from startAddress to endAddress.
-                OnMultiReadTriggered?.Invoke(startAddress, endAddress, out values);
+                OnMultiReadTriggered?.Invoke((byte)startAddress, (byte)endAddress, out values);
                 if (values == null) return;
                 // Cleared only after a non-null result, so a read with no result keeps the
                 // previous rows.
@@ -282,7 +285,7 @@ namespace OSFP_XD.UserControls
             }
             catch (OverflowException)
             {
-                // OverflowException could be thrown when the user inputs negative values or values greater than 255 in textbox
+                // OverflowException could be thrown when the user inputs values beyond the int range in textbox
             }
         }
 

@@ -193,18 +193,18 @@ namespace OSFP_XD.UserControls
             get { return _graphLog; }
         }
         /// <summary>
-        /// Can be called off the UI thread. The entry is added on the caller's thread, and the
-        /// redraw and notifications are queued to the UI thread. A null entry adds nothing but
-        /// still triggers a redraw.
+        /// Can be called off the UI thread. The entry is added, and the redraw and notifications
+        /// made, on the UI thread, so the list is only ever touched there. A null entry adds
+        /// nothing but still triggers a redraw.
         /// </summary>
         public void LogEntryReceived(LogEntry entry)
         {
-            if (entry != null)
-            {
-                _graphLog.Add(entry);
-            }
             this.Dispatcher.InvokeAsync(() =>
             {
+                if (entry != null)
+                {
+                    _graphLog.Add(entry);
+                }
                 redrawGraph();
 
                 if (PropertyChanged != null)
@@ -221,7 +221,7 @@ namespace OSFP_XD.UserControls
                 _monParams = value;
 
                 if (PropertyChanged != null)
-                    PropertyChanged(this, new PropertyChangedEventArgs("MonitoringParrams"));
+                    PropertyChanged(this, new PropertyChangedEventArgs("MonitoringParams"));
             }
         }
 
@@ -295,7 +295,7 @@ namespace OSFP_XD.UserControls
         }
 
         /// <summary>
-        /// Every set, whether true or false, also sets the graph window's Y axis title.
+        /// Every set also sets the graph window's Y axis title: W for power, °C for temperature.
         /// </summary>
         public bool PvtSelected
         {
@@ -305,7 +305,7 @@ namespace OSFP_XD.UserControls
             }
             set
             {
-                graphWindow.graph.graphs[0].SetYAxesTitle(0, "V");
+                graphWindow.graph.graphs[0].SetYAxesTitle(0, value ? "W" : "°C");
                 _pvtSelected = value;
                 if (PropertyChanged != null)
                     PropertyChanged(this, new PropertyChangedEventArgs("PvtSelected"));
@@ -362,12 +362,12 @@ namespace OSFP_XD.UserControls
         {
             if (!IsLogging)
             {
-                // Requires interval > 0, duration > 0 and interval <= duration. Values are
+                // Requires interval >= 1, duration >= 1 and interval <= duration. Values are
                 // truncated to int, so an interval of 2.7 starts logging with 2.
-                if (interval.Value <= 0)
+                if (interval.Value < 1)
                     MessageBox.Show("Invalid logging interval. Please review your input and try again.", "Input Error",
                                         MessageBoxButton.OK, MessageBoxImage.Hand);
-                else if (totalDuration.Value <= 0)
+                else if (totalDuration.Value < 1)
                     MessageBox.Show("Invalid logging duration. Please review your input and try again.", "Input Error",
                                         MessageBoxButton.OK, MessageBoxImage.Hand);
                 else if (interval.Value > totalDuration.Value)
