@@ -136,7 +136,7 @@ namespace OSFP_XD
         {
             byte value = device.ReadByte(0, address);
             i2cRWControls.tb_SingleByteHexadecimal.Text = value.ToString("X2");
-            i2cRWControls.tb_SingleByteMEmoryContentbinary.Text = Convert.ToString(value, 2).PadLeft(8, '0');
+            i2cRWControls.tb_SingleByteMemoryContentBinary.Text = Convert.ToString(value, 2).PadLeft(8, '0');
             i2cRWControls.tb_SingleByteASCII.Text = Convert.ToChar(value).ToString();
         }
 

@@ -46,8 +46,8 @@ namespace OSFP_XD.ExtendedWindows
         private double maxy = 0;
         private double maxx = 0;
         private double minx = 0;
-        private string n = "";
-        private CurveStyle cStyle = new CurveStyle { annotationType = AnnotationType.Box, IsSorted = true, color = Colors.Blue, Fill = true, Opacity = 255, pointMarker = PointShape.Disc
+        private string graphName = "";
+        private CurveStyle powerStyle = new CurveStyle { annotationType = AnnotationType.Box, IsSorted = true, color = Colors.Blue, Fill = true, Opacity = 255, pointMarker = PointShape.Disc
 };
         /// <summary>
         /// Index i pairs with TempChecked[i] and series "temp{i+1}Graph", so the four entries must
@@ -60,7 +60,7 @@ namespace OSFP_XD.ExtendedWindows
         /// <summary>
         /// Index i pairs with ShellTempChecked[i] and series "shellTemp{i+1}Graph".
         /// </summary>
-        private CurveStyle[] stempStyle = { new CurveStyle { annotationType = AnnotationType.Box, IsSorted = true, color = Colors.Maroon, Fill = true, Opacity = 255, pointMarker = PointShape.Disc},
+        private CurveStyle[] shellTempStyles = { new CurveStyle { annotationType = AnnotationType.Box, IsSorted = true, color = Colors.Maroon, Fill = true, Opacity = 255, pointMarker = PointShape.Disc},
                                             new CurveStyle { annotationType = AnnotationType.Box, IsSorted = true, color = Colors.YellowGreen, Fill = true, Opacity = 255, pointMarker = PointShape.Disc},
                                             new CurveStyle { annotationType = AnnotationType.Box, IsSorted = true, color = Colors.Green, Fill = true, Opacity = 255, pointMarker = PointShape.Disc} };
 
@@ -120,12 +120,12 @@ namespace OSFP_XD.ExtendedWindows
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        private bool[] _stempChecked = new bool[3];
+        private bool[] _shellTempChecked = new bool[3];
         public bool[] ShellTempChecked
         {
-            get => _stempChecked; set
+            get => _shellTempChecked; set
             {
-                _stempChecked = value;
+                _shellTempChecked = value;
                 if (PropertyChanged != null)
                     PropertyChanged(this, new PropertyChangedEventArgs("ShellTempChecked"));
             }
@@ -218,19 +218,19 @@ namespace OSFP_XD.ExtendedWindows
                     {
                         if (TempChecked[i])
                         {
-                            string temp_name = string.Format("temp{0}Graph", i + 1);
+                            string curveName = string.Format("temp{0}Graph", i + 1);
                             // ToArray runs the query now, while i still holds this iteration's
                             // index.
-                            double[] temp_y = _graphLog.Select(gl => gl.frame.temperature[i]).ToArray();
+                            double[] yValues = _graphLog.Select(gl => gl.frame.temperature[i]).ToArray();
 
-                            maxy = maxy < (temp_y.Max() + 5) ? temp_y.Max() + 5 : maxy;
-                            miny = miny > (temp_y.Min() - 5) ? temp_y.Min() - 5 : miny;
+                            maxy = maxy < (yValues.Max() + 5) ? yValues.Max() + 5 : maxy;
+                            miny = miny > (yValues.Min() - 5) ? yValues.Min() - 5 : miny;
 
-                            graph.graphs[0].AddSeries(temp_name, x, temp_y, false, tempStyles[i]);
+                            graph.graphs[0].AddSeries(curveName, x, yValues, false, tempStyles[i]);
 
-                            double validmin = temp_y.Min();
+                            double validmin = yValues.Min();
                             min = validmin < min ? validmin : min;
-                            double validmax = temp_y.Max();
+                            double validmax = yValues.Max();
                             max = validmax > max ? validmax : max;
 
                         }
@@ -239,14 +239,14 @@ namespace OSFP_XD.ExtendedWindows
                     {
                         if (ShellTempChecked[i])
                         {
-                            string temp_name = string.Format("shellTemp{0}Graph", i + 1);
-                            double[] temp_y = _graphLog.Select(gl => gl.frame.shellTemperature[i]).ToArray();
+                            string curveName = string.Format("shellTemp{0}Graph", i + 1);
+                            double[] yValues = _graphLog.Select(gl => gl.frame.shellTemperature[i]).ToArray();
 
-                            graph.graphs[0].AddSeries(temp_name, x, temp_y, false, stempStyle[i]);
+                            graph.graphs[0].AddSeries(curveName, x, yValues, false, shellTempStyles[i]);
 
-                            double validmin = temp_y.Min();
+                            double validmin = yValues.Min();
                             min = validmin < min ? validmin : min;
-                            double validmax = temp_y.Max();
+                            double validmax = yValues.Max();
                             max = validmax > max ? validmax : max;
                         }
                     }
@@ -256,23 +256,23 @@ namespace OSFP_XD.ExtendedWindows
                 {
                     // Removes all seven temperature series by the same names they were added
                     // under, before power is drawn.
-                    string temp_name = "";
-                    double[] temp_y;
+                    string curveName = "";
+                    double[] yValues;
                     for (int i = 0; i < 4; i++)
                     {
-                        temp_name = string.Format("temp{0}Graph", i + 1);
-                        graph.graphs[0].RemoveCurve("", temp_name);
+                        curveName = string.Format("temp{0}Graph", i + 1);
+                        graph.graphs[0].RemoveCurve("", curveName);
                     }
                     for (int i = 0; i < 3; i++)
                     {
-                        temp_name = string.Format("shellTemp{0}Graph", i + 1);
-                        graph.graphs[0].RemoveCurve("", temp_name);
+                        curveName = string.Format("shellTemp{0}Graph", i + 1);
+                        graph.graphs[0].RemoveCurve("", curveName);
                     }
-                    temp_name = "Power";
-                    temp_y = _graphLog.Select(gl => (double)gl.frame.MPD).ToArray();
-                    graph.graphs[0].AddSeries(temp_name, x, temp_y, false, cStyle);
-                    min = temp_y.Min();
-                    max = temp_y.Max();
+                    curveName = "Power";
+                    yValues = _graphLog.Select(gl => gl.frame.MPD).ToArray();
+                    graph.graphs[0].AddSeries(curveName, x, yValues, false, powerStyle);
+                    min = yValues.Min();
+                    max = yValues.Max();
                     graph.graphs[0].SetYAxesTitle(0, "W");
                 }
                 try
@@ -289,7 +289,7 @@ namespace OSFP_XD.ExtendedWindows
                 minx = minx > x.Min() - 3 ? x.Min() - 3 : minx;
                 maxx = maxx < x.Max() + 3 ? x.Max() + 3 : maxx;
 
-                n = graph.GetGraphNameAt(0);
+                graphName = graph.GetGraphNameAt(0);
                 IsGraphDisable = true;
             }
         }

@@ -310,13 +310,12 @@ namespace OSFP_XD.UserControls
                     streamWriter.WriteLine(indEeprom.Address + "," + indEeprom.Hex + "," + indEeprom.Binary + "," + indEeprom.Ascii);
                 }
             }
-            return;
         }
 
         private void tbox_pageNum_GotFocus(object sender, RoutedEventArgs e)
         {
             // Only that exact text is cleared; any other text stays, but it is switched to black.
-            if (tbox_pageNum.Text.ToString() == "Page Number") tbox_pageNum.Clear();
+            if (tbox_pageNum.Text == "Page Number") tbox_pageNum.Clear();
             tbox_pageNum.Foreground = Brushes.Black;
         }
         #endregion

@@ -35,12 +35,12 @@ namespace OSFP_XD.UserControls
                         // Byte 0 bit j sets spot j+1 and byte 1 bit j sets spot j+9, so spots must
                         // hold at least two bytes. Example: {0x05, 0x80} turns on spots 1, 3 and
                         // 16.
-                        isSpotOn[i * 8 + j] = ((spots[i] >> j) & 1) == 0 ? false : true;
+                        isSpotOn[i * 8 + j] = ((spots[i] >> j) & 1) != 0;
                     }
                 }
             }
-            var g = this.FindChildren<Grid>().ToList()[0];
-            var rects = g.FindChildren<Rectangle>();
+            var grid = this.FindChildren<Grid>().ToList()[0];
+            var rects = grid.FindChildren<Rectangle>();
 
             foreach (var rect in rects)
             {
@@ -55,8 +55,8 @@ namespace OSFP_XD.UserControls
         }
         private void rect_spot_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            string tag = (sender as Rectangle).Name;
-            int spot = int.Parse(tag.Substring(9, tag.Length - 9));
+            string name = (sender as Rectangle).Name;
+            int spot = int.Parse(name.Substring(9, name.Length - 9));
 
             isSpotOn[spot - 1] = !isSpotOn[spot - 1];
 

@@ -28,7 +28,7 @@ namespace OSFP_XD.UserControls
         /// </summary>
         private Timer _timer = new Timer();
 
-        Fenlato.OSFPXD.DotNet.DeviceDataFrame _dataFrame = null;
+        DeviceDataFrame _dataFrame = null;
         LogSettings _logSettings = new LogSettings();
         MonitoringParams _monParams = new MonitoringParams();
         LogEntry[] _log = null;
@@ -38,10 +38,10 @@ namespace OSFP_XD.UserControls
         /// </summary>
         List<LogEntry> _graphLog = new List<LogEntry>();
 
-        OSFP_XD.ExtendedWindows.Graph graphWindow = new OSFP_XD.ExtendedWindows.Graph();
+        Graph graphWindow = new Graph();
 
         int _index = 0;
-        CurveStyle cStyle = new CurveStyle() { annotationType = AnnotationType.None, IsSorted = true, color = Colors.Blue, Fill = true, Opacity = 255, pointMarker = PointShape.Plus };
+        CurveStyle powerStyle = new CurveStyle() { annotationType = AnnotationType.None, IsSorted = true, color = Colors.Blue, Fill = true, Opacity = 255, pointMarker = PointShape.Plus };
         /// <summary>
         /// Indexed by temperature channel 0 to 3. The order must match TempChecked and
         /// frame.temperature, and the curve names "temp1Graph" to "temp4Graph".
@@ -57,7 +57,7 @@ namespace OSFP_XD.UserControls
         /// Indexed by shell temperature channel 0 to 2, matching ShellTempChecked and
         /// frame.shellTemperature.
         /// </summary>
-        CurveStyle[] stempStyle = new CurveStyle[]
+        CurveStyle[] shellTempStyles = new CurveStyle[]
         {
             new CurveStyle() { annotationType = AnnotationType.None, IsSorted = true, color = Colors.Maroon, Fill = true, Opacity = 255, pointMarker = PointShape.Plus },
             new CurveStyle() { annotationType = AnnotationType.None, IsSorted = true, color = Colors.YellowGreen, Fill = true, Opacity = 255, pointMarker = PointShape.Plus },
@@ -71,7 +71,7 @@ namespace OSFP_XD.UserControls
         /// and Graph_MouseUp.
         /// </summary>
         bool[] _tempChecked = new bool[4];
-        bool[] _stempChecked = new bool[3];
+        bool[] _shellTempChecked = new bool[3];
 
         /// <summary>
         /// Whole seconds counted by the timer, not taken from log entries.
@@ -166,10 +166,10 @@ namespace OSFP_XD.UserControls
 
         public bool[] ShellTempChecked
         {
-            get { return _stempChecked; }
+            get { return _shellTempChecked; }
             set
             {
-                _stempChecked = value;
+                _shellTempChecked = value;
 
                 if (PropertyChanged != null)
                     PropertyChanged(this, new PropertyChangedEventArgs("ShellTempChecked"));
@@ -417,7 +417,7 @@ namespace OSFP_XD.UserControls
             exportLog.IsEnabled = false; //export log is enabled when logging is stopped
             GraphVisibility = Visibility.Visible;
 
-            graphWindow.InitGraph((int)duration);
+            graphWindow.InitGraph(duration);
             ElapsedVisibility = Visibility.Visible;
 
             // Only DisabledVisibility is announced here. IsLogging listeners are not notified.
@@ -507,12 +507,12 @@ namespace OSFP_XD.UserControls
             graphWindow.graph.graphs[0].GraphTitle = string.Format("Module {0}", Index + 1);
             graphWindow.TvtSelected = TvtSelected;
             graphWindow.PvtSelected = PvtSelected;
-            bool[] a = new bool[4];
+            bool[] tempChecked = new bool[4];
             for (int i = 0; i < 4; i++)
-                a[i] = TempChecked[i];
-            graphWindow.TempChecked = a;
-            bool[] b = { ShellTempChecked[0], ShellTempChecked[1], ShellTempChecked[2] };
-            graphWindow.ShellTempChecked = b;
+                tempChecked[i] = TempChecked[i];
+            graphWindow.TempChecked = tempChecked;
+            bool[] shellTempChecked = { ShellTempChecked[0], ShellTempChecked[1], ShellTempChecked[2] };
+            graphWindow.ShellTempChecked = shellTempChecked;
             graphWindow.graph.graphs[0].ClearGraph();
             graphWindow.Show();
         }
@@ -556,7 +556,7 @@ namespace OSFP_XD.UserControls
                     {
                         string curveName = string.Format("shellTemp{0}Graph", i + 1);
                         double[] yValues = _graphLog.Select(gl => gl.frame.shellTemperature[i]).ToArray();
-                        graph.graphs[0].AddSeries(curveName, xValues, yValues, false, stempStyle[i]);
+                        graph.graphs[0].AddSeries(curveName, xValues, yValues, false, shellTempStyles[i]);
 
                         double yMin = yValues.Min();
                         minY = yMin < minY ? yMin : minY;
@@ -586,7 +586,7 @@ namespace OSFP_XD.UserControls
                 }
                 curveName = "Power";
                 double[] yValues = _graphLog.Select(gl => gl.frame.MPD).ToArray();
-                graph.graphs[0].AddSeries(curveName, xValues, yValues, false, cStyle);
+                graph.graphs[0].AddSeries(curveName, xValues, yValues, false, powerStyle);
                 minY = yValues.Min();
                 maxY = yValues.Max();
                 // Pads the range by 1 W on each side, so readings of 3.2 to 4.0 give an axis of

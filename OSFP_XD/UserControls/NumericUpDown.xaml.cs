@@ -29,7 +29,7 @@ namespace OSFP_XD.UserControls
                 SetValue(ValueProperty, value);
                 if (PropertyChanged != null)
                 {
-                    PropertyChanged(this, new PropertyChangedEventArgs($"Value"));
+                    PropertyChanged(this, new PropertyChangedEventArgs("Value"));
                 }
             }
         }
@@ -42,7 +42,7 @@ namespace OSFP_XD.UserControls
                 _step = value;
                 if (PropertyChanged != null)
                 {
-                    PropertyChanged(this, new PropertyChangedEventArgs($"Step"));
+                    PropertyChanged(this, new PropertyChangedEventArgs("Step"));
                 }
             }
         }
@@ -55,7 +55,7 @@ namespace OSFP_XD.UserControls
                 _minimum = value;
                 if (PropertyChanged != null)
                 {
-                    PropertyChanged(this, new PropertyChangedEventArgs($"Minimum"));
+                    PropertyChanged(this, new PropertyChangedEventArgs("Minimum"));
                 }
             }
         }
@@ -68,7 +68,7 @@ namespace OSFP_XD.UserControls
                 _maximum = value;
                 if (PropertyChanged != null)
                 {
-                    PropertyChanged(this, new PropertyChangedEventArgs($"Maximum"));
+                    PropertyChanged(this, new PropertyChangedEventArgs("Maximum"));
                 }
             }
         }
