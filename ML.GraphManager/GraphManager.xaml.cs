@@ -46,16 +46,16 @@ namespace ML.GraphManager
             graphs.Add(g);
             AdjustGraphsPositions();
             // stop auto-scaling if the user is using zoom/pan
-            g.StopAutoScalingRequestedByGraph += new EventHandler(G_StopAutoScalingRequestedByGraph);
+            g.StopAutoScalingRequestedByGraph += G_StopAutoScalingRequestedByGraph;
 
             // add eventHandler for all graphs
-            g.GraphMousedown += new EventHandler(G_MouseDown);
+            g.GraphMousedown += G_MouseDown;
 
             // add eventHandler for the changing in mouse move
-            g.GraphMouseMove += new MouseEventHandler(G_MouseMove);
-            g.SeriesSelection += new EventHandler(G_SeriesSelection);
-            g.OnMarkerDrag += new MarkerDragEventHandler(G_OnMarkerDrag);
-            g.OnRightMouseClick += new RightClickEventHandler(G_OnRightMouseClick);
+            g.GraphMouseMove += G_MouseMove;
+            g.SeriesSelection += G_SeriesSelection;
+            g.OnMarkerDrag += G_OnMarkerDrag;
+            g.OnRightMouseClick += G_OnRightMouseClick;
             // The new graph becomes the selected graph even though its border is not highlighted;
             // borders only change on a mouse down.
             selectedGraph = name;
@@ -292,7 +292,7 @@ namespace ML.GraphManager
             var matchingGraphs = GetGraphsByName(name).ToList();
             // The matches are collected into a list before anything is removed, so the removal
             // never enumerates the list it is changing.
-            matchingGraphs.ToList().ForEach(g => graphs.Remove(g));
+            matchingGraphs.ForEach(g => graphs.Remove(g));
             if (redraw) AdjustGraphsPositions();
         }
         #endregion
@@ -353,18 +353,18 @@ namespace ML.GraphManager
         {
             if (graphs.Count != 0)
             {
-                var gs = GetGraphsByName(graphName).ToList();
-                for (int i = 0; i < gs.Count; i++)
-                    gs[i].HideAnnotation(curveName);
+                var matchingGraphs = GetGraphsByName(graphName).ToList();
+                for (int i = 0; i < matchingGraphs.Count; i++)
+                    matchingGraphs[i].HideAnnotation(curveName);
             }
         }
 
         public void HideAnnotationStarting(string graphName, string curveName)
         {
-            var gs = GetGraphsByName(graphName).ToList();
-            for (int i = 0; i < gs.Count; i++)
+            var matchingGraphs = GetGraphsByName(graphName).ToList();
+            for (int i = 0; i < matchingGraphs.Count; i++)
             {
-                gs[i].HideAnnotationStarting(curveName);
+                matchingGraphs[i].HideAnnotationStarting(curveName);
             }
         }
         #endregion
@@ -551,7 +551,7 @@ namespace ML.GraphManager
                 // A handler is added every time markers are added to a graph, so calling
                 // AddMarkers more than once on the same graph raises MarkersDrag once for each
                 // call.
-                g.MarkersDrag += new EventHandler(G_MarkersDrag);
+                g.MarkersDrag += G_MarkersDrag;
             }
 
         }
@@ -682,10 +682,10 @@ namespace ML.GraphManager
         public int GetNumberOfCurves(string graphName)
         {
             // The curve counts of all matching graphs are added together.
-            int num = 0;
+            int curveCount = 0;
             foreach (var g in GetGraphsByName(graphName))
-                num += g.GetNumberOfCurves();
-            return num;
+                curveCount += g.GetNumberOfCurves();
+            return curveCount;
         }
         #endregion
 
@@ -778,7 +778,7 @@ namespace ML.GraphManager
 
         #region IsCurveSelected
         /// <summary>
-        /// this function returns the value true if a curve is selected in the graph named graphName, otherwise it returns faslse
+        /// this function returns the value true if a curve is selected in the graph named graphName, otherwise it returns false
         /// </summary>
         /// <param name="graphName"> Graph's Name </param>
         /// <returns>true/false</returns>
@@ -838,9 +838,9 @@ namespace ML.GraphManager
         /// <param name="graphName"> Graph's Name </param>
         public void HideAndClearAll(string graphName)
         {
-            var gs = GetGraphsByName(graphName).ToList();
-            for (int i = 0; i < gs.Count; i++)
-                gs[i].HideAndClearAll();
+            var matchingGraphs = GetGraphsByName(graphName).ToList();
+            for (int i = 0; i < matchingGraphs.Count; i++)
+                matchingGraphs[i].HideAndClearAll();
         }
         #endregion
 
@@ -1066,11 +1066,11 @@ namespace ML.GraphManager
         /// </summary>
         /// <param name="graphName"> Graph Name</param>
         /// <param name="YAxisName"> Y-Axis Name</param>
-        /// <param name="colors">  </param>
-        public void AddYAxis(string graphName, string YAxisName, Color colors)
+        /// <param name="color">  </param>
+        public void AddYAxis(string graphName, string YAxisName, Color color)
         {
             foreach (var g in GetGraphsByName(graphName))
-                g.AddYAxis(YAxisName, colors);
+                g.AddYAxis(YAxisName, color);
         }
 
         #endregion
