@@ -238,7 +238,7 @@ namespace ML.GraphManager
         private bool IsFirstDrawFinished = true;
         public volatile List<double> InitialX = null;
         public volatile List<double> InitialY = null;
-        List<string> annotation = new List<string>();
+        List<string> annotationNames = new List<string>();
         public const int H_PARTITIONS = 500;
         public const int V_PARTITIONS = 260;
         public double[,] InitialGrid = null;
@@ -262,15 +262,15 @@ namespace ML.GraphManager
       
         bool AutoscaleRunning = true;
         bool IsZooming = false;
-        IUpdateSuspender s = null;
+        IUpdateSuspender updateSuspender = null;
 
-        MouseWheelZoomModifier mwzm = new MouseWheelZoomModifier() { IsEnabled = false };
-        VerticalSliceModifier sm = new VerticalSliceModifier() { IsEnabled = false };
-        ZoomExtentsModifier zem = new ZoomExtentsModifier() { IsEnabled = false };
-        RubberBandXyZoomModifier rbzm = new RubberBandXyZoomModifier() { IsEnabled = false, Visibility = Visibility.Collapsed };
-        SeriesSelectionModifier ssm = new SeriesSelectionModifier() { IsEnabled = false };
-        ZoomPanModifier zpm = new ZoomPanModifier() { IsEnabled = false };
-        DataPointSelectionModifier dpsm = new DataPointSelectionModifier() { IsEnabled = false };
+        MouseWheelZoomModifier mouseWheelZoomModifier = new MouseWheelZoomModifier() { IsEnabled = false };
+        VerticalSliceModifier sliceModifier = new VerticalSliceModifier() { IsEnabled = false };
+        ZoomExtentsModifier zoomExtentsModifier = new ZoomExtentsModifier() { IsEnabled = false };
+        RubberBandXyZoomModifier rubberBandZoomModifier = new RubberBandXyZoomModifier() { IsEnabled = false, Visibility = Visibility.Collapsed };
+        SeriesSelectionModifier seriesSelectionModifier = new SeriesSelectionModifier() { IsEnabled = false };
+        ZoomPanModifier zoomPanModifier = new ZoomPanModifier() { IsEnabled = false };
+        DataPointSelectionModifier dataPointSelectionModifier = new DataPointSelectionModifier() { IsEnabled = false };
 
 
         #endregion
@@ -669,10 +669,10 @@ namespace ML.GraphManager
                 double y1 = double.IsNaN(y[0]) ? 0 : y[0];
                 double y2 = double.IsNaN(y[1]) ? 0 : y[1];
                 
-                // The annotation list holds names in the same order as sciChart.Annotations, so
+                // annotationNames holds the names in the same order as sciChart.Annotations, so
                 // IndexOf on a name gives the index into Annotations. Any annotation added outside
                 // this list shifts those indices.
-                if (!annotation.Contains(name + "Line"))
+                if (!annotationNames.Contains(name + "Line"))
                 {
                     var subLine = new LineAnnotation
                     {
@@ -688,16 +688,16 @@ namespace ML.GraphManager
                         YAxisId = getCurveYAxisId(_YAxisIndex)
                     };
 
-                    annotation.Add(subLine.Name);
+                    annotationNames.Add(subLine.Name);
                     sciChart.Annotations.Add(subLine);
 
                 }
                 else
                 {
-                    sciChart.Annotations[annotation.IndexOf(name + "Line")].X1 = x1;  //horizontal
-                    sciChart.Annotations[annotation.IndexOf(name + "Line")].X2 = x2;  //horizontal
-                    sciChart.Annotations[annotation.IndexOf(name + "Line")].Y1 = y1;  //vertical
-                    sciChart.Annotations[annotation.IndexOf(name + "Line")].Y2 = y2; //vertical
+                    sciChart.Annotations[annotationNames.IndexOf(name + "Line")].X1 = x1;  //horizontal
+                    sciChart.Annotations[annotationNames.IndexOf(name + "Line")].X2 = x2;  //horizontal
+                    sciChart.Annotations[annotationNames.IndexOf(name + "Line")].Y1 = y1;  //vertical
+                    sciChart.Annotations[annotationNames.IndexOf(name + "Line")].Y2 = y2; //vertical
                 }
             }
             else
@@ -869,8 +869,8 @@ namespace ML.GraphManager
         {
             try
             {
-                if (annotation.Contains(name + "Line"))
-                    sciChart.Annotations.ElementAt(annotation.IndexOf(name + "Line")).IsHidden = false;
+                if (annotationNames.Contains(name + "Line"))
+                    sciChart.Annotations.ElementAt(annotationNames.IndexOf(name + "Line")).IsHidden = false;
 
                 List<IRenderableSeries> annots = GetAllCurves(name).ToList();
                 foreach (var annot in annots)
@@ -899,8 +899,8 @@ namespace ML.GraphManager
         {
             try
             {
-                if (annotation.Contains(name + "Line"))
-                    sciChart.Annotations.ElementAt(annotation.IndexOf(name + "Line")).IsHidden = false;
+                if (annotationNames.Contains(name + "Line"))
+                    sciChart.Annotations.ElementAt(annotationNames.IndexOf(name + "Line")).IsHidden = false;
 
                 List<IRenderableSeries> annots = GetAllCurvesStartingWith(name).ToList();
                 foreach (var annot in annots)
@@ -929,8 +929,8 @@ namespace ML.GraphManager
         {
             try
             {
-                if (annotation.Count != 0 && annotation.Contains(name + "Line") && sciChart.Annotations.Count != 0)
-                    sciChart.Annotations.ElementAt(annotation.IndexOf(name + "Line")).IsHidden = true;
+                if (annotationNames.Count != 0 && annotationNames.Contains(name + "Line") && sciChart.Annotations.Count != 0)
+                    sciChart.Annotations.ElementAt(annotationNames.IndexOf(name + "Line")).IsHidden = true;
 
                 var annots = GetAllCurves(name);
                 foreach (var annot in annots)
@@ -1102,7 +1102,7 @@ namespace ML.GraphManager
 
         public void EnableZoomX()
         {
-            rbzm = new RubberBandXyZoomModifier
+            rubberBandZoomModifier = new RubberBandXyZoomModifier
             {
                 IsEnabled = true,
                 IsXAxisOnly = true,
@@ -1115,7 +1115,7 @@ namespace ML.GraphManager
 
         public void DisableZoomX()
         {
-            rbzm = new RubberBandXyZoomModifier
+            rubberBandZoomModifier = new RubberBandXyZoomModifier
             {
                 IsEnabled = false,
                 IsXAxisOnly = true,
@@ -1128,7 +1128,7 @@ namespace ML.GraphManager
 
         public void EnableZoomXY()
         {
-            rbzm = new RubberBandXyZoomModifier
+            rubberBandZoomModifier = new RubberBandXyZoomModifier
             {
                 IsEnabled = true,
                 IsXAxisOnly = false,
@@ -1140,34 +1140,34 @@ namespace ML.GraphManager
 
         public void EnableZoomXAndSeriesSelection()
         {
-            rbzm = new RubberBandXyZoomModifier
+            rubberBandZoomModifier = new RubberBandXyZoomModifier
             {
                 IsXAxisOnly = true,
                 IsEnabled = true,
                 ZoomExtentsY = true,
                 IsAnimated = true
             };
-            ssm = new SeriesSelectionModifier { ExecuteOn = ExecuteOn.MouseLeftButton };
-            ssm.SelectionChanged += OnSeriesSelection;
+            seriesSelectionModifier = new SeriesSelectionModifier { ExecuteOn = ExecuteOn.MouseLeftButton };
+            seriesSelectionModifier.SelectionChanged += OnSeriesSelection;
             var selectedStyle = new System.Windows.Style(typeof(BaseRenderableSeries));
             selectedStyle.Setters.Add(new System.Windows.Setter(BaseRenderableSeries.StrokeThicknessProperty, 2));
-            ssm.SelectedSeriesStyle = selectedStyle;
+            seriesSelectionModifier.SelectedSeriesStyle = selectedStyle;
             UpdateModifierGroup();
         }
 
         public void EnablePan()
         {
 
-            this.zpm = new ZoomPanModifier() { ClipModeX = ClipMode.None, ExecuteOn = ExecuteOn.MouseMiddleButton };
+            this.zoomPanModifier = new ZoomPanModifier() { ClipModeX = ClipMode.None, ExecuteOn = ExecuteOn.MouseMiddleButton };
             UpdateModifierGroup();
         }
 
         public void EnablePanAndZoom()
         {
-            this.zpm = new ZoomPanModifier() { ClipModeX = ClipMode.None, ExecuteOn = ExecuteOn.MouseMiddleButton };
+            this.zoomPanModifier = new ZoomPanModifier() { ClipModeX = ClipMode.None, ExecuteOn = ExecuteOn.MouseMiddleButton };
             this.sciChart.PreviewMouseRightButtonDown += OnStopAutoScalingRequestedByGraph;
 
-            this.rbzm = new RubberBandXyZoomModifier
+            this.rubberBandZoomModifier = new RubberBandXyZoomModifier
             {
                 IsEnabled = true,
                 ZoomExtentsY = true,
@@ -1178,13 +1178,13 @@ namespace ML.GraphManager
 
         public void EnableGraphPointSelection()
         {
-            dpsm = new DataPointSelectionModifier() { IsEnabled = true, ExecuteOn = ExecuteOn.MouseLeftButton };
+            dataPointSelectionModifier = new DataPointSelectionModifier() { IsEnabled = true, ExecuteOn = ExecuteOn.MouseLeftButton };
             UpdateModifierGroup();
         }
 
         public void EnableRolloverModifier(bool enable)
         {
-            rm.IsEnabled = enable;
+            rolloverModifier.IsEnabled = enable;
             UpdateModifierGroup();
         }
 
@@ -1195,7 +1195,7 @@ namespace ML.GraphManager
             // A new group is built from the current fields every time. Each Enable method replaces
             // a field with a fresh modifier before calling this, so this is the only way the new
             // modifier reaches the chart.
-            var modifierGroup = new ModifierGroup(rm, rbzm, zpm, mwzm, sm, zem, dpsm, ssm);
+            var modifierGroup = new ModifierGroup(rolloverModifier, rubberBandZoomModifier, zoomPanModifier, mouseWheelZoomModifier, sliceModifier, zoomExtentsModifier, dataPointSelectionModifier, seriesSelectionModifier);
             sciChart.ChartModifier = modifierGroup;
         }
 
@@ -1238,7 +1238,7 @@ namespace ML.GraphManager
                 maxGraphX = max_x - (x_range * 0.05);
             }
             // The markers are created once. Later calls only move them.
-            if (!annotation.Contains("HorizontalMarker1"))
+            if (!annotationNames.Contains("HorizontalMarker1"))
             {
 
                 HorizontalMarker1 = new HorizontalLineAnnotation
@@ -1298,10 +1298,10 @@ namespace ML.GraphManager
                 VerticalMarker1.XAxisId = sciChart.XAxes[xAxisID].Id;
                 VerticalMarker2.XAxisId = sciChart.XAxes[xAxisID].Id;
 
-                annotation.Add(HorizontalMarker1.Name);
-                annotation.Add(HorizontalMarker2.Name);
-                annotation.Add(VerticalMarker1.Name);
-                annotation.Add(VerticalMarker2.Name);
+                annotationNames.Add(HorizontalMarker1.Name);
+                annotationNames.Add(HorizontalMarker2.Name);
+                annotationNames.Add(VerticalMarker1.Name);
+                annotationNames.Add(VerticalMarker2.Name);
 
                 sciChart.Annotations.Add(HorizontalMarker1);
                 sciChart.Annotations.Add(HorizontalMarker2);
@@ -1339,16 +1339,16 @@ namespace ML.GraphManager
         /// </summary>
         public void RemoveMarkers()
         {
-            if (annotation.Contains("HorizontalMarker1"))
+            if (annotationNames.Contains("HorizontalMarker1"))
             {
-                sciChart.Annotations.RemoveAt(annotation.IndexOf("VerticalMarker2"));
-                annotation.Remove("VerticalMarker2");
-                sciChart.Annotations.RemoveAt(annotation.IndexOf("VerticalMarker1"));
-                annotation.Remove("VerticalMarker1");
-                sciChart.Annotations.RemoveAt(annotation.IndexOf("HorizontalMarker2"));
-                annotation.Remove("HorizontalMarker2");
-                sciChart.Annotations.RemoveAt(annotation.IndexOf("HorizontalMarker1"));
-                annotation.Remove("HorizontalMarker1");
+                sciChart.Annotations.RemoveAt(annotationNames.IndexOf("VerticalMarker2"));
+                annotationNames.Remove("VerticalMarker2");
+                sciChart.Annotations.RemoveAt(annotationNames.IndexOf("VerticalMarker1"));
+                annotationNames.Remove("VerticalMarker1");
+                sciChart.Annotations.RemoveAt(annotationNames.IndexOf("HorizontalMarker2"));
+                annotationNames.Remove("HorizontalMarker2");
+                sciChart.Annotations.RemoveAt(annotationNames.IndexOf("HorizontalMarker1"));
+                annotationNames.Remove("HorizontalMarker1");
             }
         }
 
@@ -1375,7 +1375,7 @@ namespace ML.GraphManager
                     X1 = xValue
                     , Style = (System.Windows.Style)Resources["markerStyle"]
                 };
-                sm.VerticalLines.Add(vla);
+                sliceModifier.VerticalLines.Add(vla);
                 vla.DragEnded += Slice_DragEnded;
                 if(OnMarkerDrag != null)
                     OnMarkerDrag(xValue);
@@ -1391,10 +1391,10 @@ namespace ML.GraphManager
         {
             // After a drag, every slice line is re-snapped to data X and reported, not only the
             // dragged one.
-            for (int j = 0; j < sm.VerticalLines.Count; j++)
+            for (int j = 0; j < sliceModifier.VerticalLines.Count; j++)
             {
-                double toRoundValue = GetNearestCurveX((double)sm.VerticalLines[j].X1);
-                sm.VerticalLines[j].X1 = toRoundValue;
+                double toRoundValue = GetNearestCurveX((double)sliceModifier.VerticalLines[j].X1);
+                sliceModifier.VerticalLines[j].X1 = toRoundValue;
                 if (OnMarkerDrag != null)
                     OnMarkerDrag(toRoundValue);
             }
@@ -1456,13 +1456,13 @@ namespace ML.GraphManager
         {
             try
             {
-                double[] x = new double[sm.VerticalLines.Count];
-                double[] y = new double[sm.VerticalLines.Count];
+                double[] x = new double[sliceModifier.VerticalLines.Count];
+                double[] y = new double[sliceModifier.VerticalLines.Count];
                 // Each slice is read against the X axis coordinate and hit-tested on series 0
                 // only.
-                for (int i = 0; i < sm.VerticalLines.Count; i++)
+                for (int i = 0; i < sliceModifier.VerticalLines.Count; i++)
                 {
-                    var nearestPoint = GetPointFromVerticalLineAnnotation(sm.VerticalLines[i]);
+                    var nearestPoint = GetPointFromVerticalLineAnnotation(sliceModifier.VerticalLines[i]);
                     x[i] = (double)nearestPoint.XValue;
                     y[i] = (double)nearestPoint.YValue;
                 }
@@ -1494,9 +1494,9 @@ namespace ML.GraphManager
 
         public void RemoveMarker()
         {
-            for (int j = sm.VerticalLines.Count - 1; j >= 0; j--)
+            for (int j = sliceModifier.VerticalLines.Count - 1; j >= 0; j--)
             {
-                sm.VerticalLines.RemoveAt(j);
+                sliceModifier.VerticalLines.RemoveAt(j);
             }
         }
 
@@ -1505,11 +1505,11 @@ namespace ML.GraphManager
             List<VerticalLineAnnotation> annotationsToRemove = GetSelectedAnnotations().ToList();
             if (annotationsToRemove.Count == 0)
             {
-                if (sm.VerticalLines.Count > 0 && System.Windows.MessageBox.Show("No Marker Selected, Remove All?", "Remove All Markers?", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                if (sliceModifier.VerticalLines.Count > 0 && System.Windows.MessageBox.Show("No Marker Selected, Remove All?", "Remove All Markers?", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
-                    for (int j = sm.VerticalLines.Count - 1; j >= 0; j--)
+                    for (int j = sliceModifier.VerticalLines.Count - 1; j >= 0; j--)
                     {
-                        sciChart.Annotations.Remove(sm.VerticalLines[j]);
+                        sciChart.Annotations.Remove(sliceModifier.VerticalLines[j]);
                     }
                 }
             }
@@ -1775,7 +1775,7 @@ namespace ML.GraphManager
                 if (curve != null && curve.DataSeries != null && curve.DataSeries.SeriesName != null)
                     HideAnnotation(curve.DataSeries.SeriesName);
 
-            foreach (var item in annotation)
+            foreach (var item in annotationNames)
             {
                 HideAnnotation(item);
             }
@@ -1858,12 +1858,12 @@ namespace ML.GraphManager
             {
                 curve.DataSeries = series;
             }
-            else if (annotation.Contains(curveName + "Line"))
+            else if (annotationNames.Contains(curveName + "Line"))
             {
-                sciChart.Annotations[annotation.IndexOf(curveName + "Line")].X1 = 0;  //horizontal
-                sciChart.Annotations[annotation.IndexOf(curveName + "Line")].X2 = 0;  //horizontal
-                sciChart.Annotations[annotation.IndexOf(curveName + "Line")].Y1 = 0;  //vertical
-                sciChart.Annotations[annotation.IndexOf(curveName + "Line")].Y2 = 0; //vertical
+                sciChart.Annotations[annotationNames.IndexOf(curveName + "Line")].X1 = 0;  //horizontal
+                sciChart.Annotations[annotationNames.IndexOf(curveName + "Line")].X2 = 0;  //horizontal
+                sciChart.Annotations[annotationNames.IndexOf(curveName + "Line")].Y1 = 0;  //vertical
+                sciChart.Annotations[annotationNames.IndexOf(curveName + "Line")].Y2 = 0; //vertical
             }
         }
 
@@ -2621,92 +2621,84 @@ namespace ML.GraphManager
 
         private SciChart.Charting.Visuals.PointMarkers.IPointMarker GetPointMarker(PointShape pointMarker, System.Windows.Media.Color color, bool isFilled = false)
         {
-            double circleVisability = 6;
-            var clr = isFilled ? color : System.Windows.Media.Colors.Transparent;
+            double markerSize = 6;
+            var fillColor = isFilled ? color : System.Windows.Media.Colors.Transparent;
             switch (pointMarker)
             {
                 case PointShape.Cross:
-                    var cm = new SciChart.Charting.Visuals.PointMarkers.CrossPointMarker()
+                    return new SciChart.Charting.Visuals.PointMarkers.CrossPointMarker()
                     {
-                        Fill = clr,
+                        Fill = fillColor,
                         Stroke = color,
                         StrokeThickness = 1,
-                        Width = circleVisability,
-                        Height = circleVisability
+                        Width = markerSize,
+                        Height = markerSize
                     };
-                    return cm;
                 case PointShape.Triangle:
-                    var pm = new SciChart.Charting.Visuals.PointMarkers.TrianglePointMarker()
+                    return new SciChart.Charting.Visuals.PointMarkers.TrianglePointMarker()
                     {
-                        Fill = clr,
+                        Fill = fillColor,
                         Stroke = color,
                         StrokeThickness = 1,
-                        Width = circleVisability,
-                        Height = circleVisability
+                        Width = markerSize,
+                        Height = markerSize
                     };
-                    return pm;
                 case PointShape.TriangleDown:
-                    var ptm = new SciChart.Charting.Visuals.PointMarkers.InvertedTrianglePointMarker()
+                    return new SciChart.Charting.Visuals.PointMarkers.InvertedTrianglePointMarker()
                     {
-                        Fill = clr,
+                        Fill = fillColor,
                         Stroke = color,
                         StrokeThickness = 1,
-                        Width = circleVisability,
-                        Height = circleVisability
+                        Width = markerSize,
+                        Height = markerSize
                     };
-                    return ptm;
                 case PointShape.XCross:
-                    var pmx = new SciChart.Charting.Visuals.PointMarkers.XPointMarker()
+                    return new SciChart.Charting.Visuals.PointMarkers.XPointMarker()
                     {
-                        Fill = clr,
+                        Fill = fillColor,
                         Stroke = color,
                         StrokeThickness = 1,
-                        Width = circleVisability,
-                        Height = circleVisability
+                        Width = markerSize,
+                        Height = markerSize
                     };
-                    return pmx;
                 case PointShape.Square:
-                    var sm = new SciChart.Charting.Visuals.PointMarkers.SquarePointMarker()
+                    return new SciChart.Charting.Visuals.PointMarkers.SquarePointMarker()
                     {
-                        Fill = clr,
+                        Fill = fillColor,
                         Stroke = color,
                         StrokeThickness = 1,
-                        Width = circleVisability,
-                        Height = circleVisability
+                        Width = markerSize,
+                        Height = markerSize
                     };
-                    return sm;
                 case PointShape.Ellipse:
-                    var em = new SciChart.Charting.Visuals.PointMarkers.EllipsePointMarker()
+                    return new SciChart.Charting.Visuals.PointMarkers.EllipsePointMarker()
                     {
-                        Fill = clr,
+                        Fill = fillColor,
                         Stroke = color,
                         StrokeThickness = 1,
-                        Width = circleVisability,
-                        Height = circleVisability
+                        Width = markerSize,
+                        Height = markerSize
                     };
-                    return em;
                 case PointShape.ScatterPoint:
-                    var emScatter = new SciChart.Charting.Visuals.PointMarkers.EllipsePointMarker()
+                    return new SciChart.Charting.Visuals.PointMarkers.EllipsePointMarker()
                     {
                         Fill = color,
                         Stroke = color,
                         StrokeThickness = 1,
-                        Width = circleVisability,
-                        Height = circleVisability
+                        Width = markerSize,
+                        Height = markerSize
                     };
-                    return emScatter;
                 case PointShape.Diamond:
-                    var diamondMarker = new DiamondPointMarker()
+                    return new DiamondPointMarker()
                     {
-                        Fill = clr,
+                        Fill = fillColor,
                         Stroke = color,
                         StrokeThickness = 1,
-                        Width = circleVisability,
-                        Height = circleVisability
+                        Width = markerSize,
+                        Height = markerSize
                     };
-                    return diamondMarker;
                 default:
-                    var defaultPM = new SciChart.Charting.Visuals.PointMarkers.EllipsePointMarker()
+                    return new SciChart.Charting.Visuals.PointMarkers.EllipsePointMarker()
                     {
                         Fill = color,
                         Stroke = color,
@@ -2714,7 +2706,6 @@ namespace ML.GraphManager
                         Width = 3,
                         Height = 3
                     };
-                    return defaultPM;
             }
         }
 
@@ -3116,10 +3107,10 @@ namespace ML.GraphManager
 
         public IEnumerable<VerticalLineAnnotation> GetSelectedAnnotations()
         {
-            foreach (VerticalLineAnnotation annotation in sm.VerticalLines)
+            foreach (VerticalLineAnnotation line in sliceModifier.VerticalLines)
             {
-                if (annotation.IsSelected)
-                    yield return annotation;
+                if (line.IsSelected)
+                    yield return line;
             }
             yield break;
         }
@@ -3186,11 +3177,11 @@ namespace ML.GraphManager
         public void SuspendGraphUpdate(bool suspend)
         {
             if (suspend)
-                s = this.sciChart.SuspendUpdates();
+                updateSuspender = this.sciChart.SuspendUpdates();
             else
             {
-                if (s != null)
-                    s.Dispose();
+                if (updateSuspender != null)
+                    updateSuspender.Dispose();
             }
                 
         }
