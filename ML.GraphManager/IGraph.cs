@@ -29,7 +29,7 @@ namespace ML.GraphManager
         #endregion
 
         #region Curves and annotations
-        void Draw(string curveName, double[] x, double[] y, InitialGraphType initialGraphType, Color? c = null);
+        void Draw(string curveName, double[] x, double[] y, InitialGraphType initialGraphType, Color? color = null);
         void AddSeries(string name, double[] x, double[] y, bool Append, CurveStyle style);
         void AddAnnotation(string name, AnnotationType annotationType, Color color, bool fillArea, double[] x, double[] y, int _YAxisIndex = 0);
         void AddColoringAnnotation(List<string> curvesName, List<SortedDictionary<double, double>> curvesValue, List<Color> colors);
@@ -50,7 +50,7 @@ namespace ML.GraphManager
         int GetNumberOfCurves();
         int NumberOfSeriesStartingWith(string curveName);
         int NumberOfSeriesPoints(string curveName);
-        void SetDensityOfPoints(int[,] SetDensityOfPoints, int smoothingWindow);
+        void SetDensityOfPoints(int[,] densityOfPoints, int smoothingWindow);
         void SetDensityOfPoints(PointList DensityGraphPointsOfX, PointList DensityGraphPointsOfY);
         #endregion
 

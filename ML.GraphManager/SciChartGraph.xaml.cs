@@ -120,8 +120,7 @@ namespace ML.GraphManager
                     sciChart.RenderableSeries.Add(new FastHeatMapRenderableSeries());
                 else
                 {
-                    var line = new FastLineRenderableSeries();
-                    sciChart.RenderableSeries.Add(line);
+                    sciChart.RenderableSeries.Add(new FastLineRenderableSeries());
                 }
             }
         }
@@ -284,7 +283,7 @@ namespace ML.GraphManager
         /// Draws or replaces the main curve in series slot 0. Empty input is ignored. Colour
         /// density builds its own series, so the data assignment below is skipped for it.
         /// </summary>
-        public void Draw(string curveName, double[] x, double[] y, InitialGraphType initialGraphType, System.Nullable<System.Windows.Media.Color> c = null)
+        public void Draw(string curveName, double[] x, double[] y, InitialGraphType initialGraphType, System.Windows.Media.Color? color = null)
         {
             if (x.Length == 0 || y.Length == 0)
                 return;
@@ -315,9 +314,9 @@ namespace ML.GraphManager
                 this.sciChart.PreviewMouseWheel += OnStopAutoScalingRequestedByGraph;
             }
 
-            if (!c.HasValue && initialGraphType != InitialGraphType.Histogram)
+            if (!color.HasValue && initialGraphType != InitialGraphType.Histogram)
             {
-                c = lightTheme ? Colors.Black : Colors.White;
+                color = lightTheme ? Colors.Black : Colors.White;
             }
 
             double minX, maxX, minY, maxY;
@@ -336,8 +335,7 @@ namespace ML.GraphManager
                     if (this.sciChart.RenderableSeries[0].GetType() != typeof(XyScatterRenderableSeries))
                     {
                         this.sciChart.RenderableSeries.RemoveAt(0);
-                        var scatterRenderableSeries = new XyScatterRenderableSeries() { AntiAliasing = false, PointMarker = new EllipsePointMarker() { Width = 2, Height = 2, Visibility = Visibility.Visible } };
-                        this.sciChart.RenderableSeries.Insert(0, scatterRenderableSeries);
+                        this.sciChart.RenderableSeries.Insert(0, new XyScatterRenderableSeries() { AntiAliasing = false, PointMarker = new EllipsePointMarker() { Width = 2, Height = 2, Visibility = Visibility.Visible } });
                     }
                     break;
                 case InitialGraphType.LineSeries:
@@ -385,7 +383,7 @@ namespace ML.GraphManager
                 using (sciChart.SuspendUpdates())
                 {
                     sciChart.RenderableSeries[0].DataSeries = series;
-                    sciChart.RenderableSeries[0].Stroke = (c == null ? System.Windows.Media.Color.FromRgb(255, 255, 255) : c.Value);
+                    sciChart.RenderableSeries[0].Stroke = (color == null ? System.Windows.Media.Color.FromRgb(255, 255, 255) : color.Value);
                     sciChart.RenderableSeries[0].IsVisible = true;
                     if (firstRun)
                     {
@@ -403,7 +401,7 @@ namespace ML.GraphManager
                     }
                 }
 
-                // Used for approxymation
+                // Used for approximation
                 InitialHorizontalMin = InitialX.Min();
                 InitialHorizontalMax = InitialX.Max();
                 InitialHorizontalRange = InitialX.Max() - InitialX.Min() + 1e-10;
@@ -735,8 +733,8 @@ namespace ML.GraphManager
                     switch (annotationType)
                     {
                         case AnnotationType.LineAndBoxAnnotation:
-                            var candle = new FastLineRenderableSeries() { DataSeries = data, Stroke = color};
-                            candle.PointMarker = new SquarePointMarker()
+                            var lineAndBoxSeries = new FastLineRenderableSeries() { DataSeries = data, Stroke = color};
+                            lineAndBoxSeries.PointMarker = new SquarePointMarker()
                             {
                                 Fill = System.Windows.Media.Colors.Transparent,
                                 Stroke = color,
@@ -746,9 +744,9 @@ namespace ML.GraphManager
                             };
                             if (_YAxisIndex != 0)
                             {
-                                candle.YAxisId = _YAxisIndex.ToString();
+                                lineAndBoxSeries.YAxisId = _YAxisIndex.ToString();
                             }
-                            sciChart.RenderableSeries.Add(candle);
+                            sciChart.RenderableSeries.Add(lineAndBoxSeries);
                             break;
                         case AnnotationType.LineSeries:
                             if (!fillArea)
@@ -982,12 +980,12 @@ namespace ML.GraphManager
                         }
                         else
                         {
-                            double[] aux = new double[curvesValue[k].Count];
-                            for (int j1 = 0; j1 < curvesValue[k].Count; j1++)
+                            double[] scaledKeys = new double[curvesValue[k].Count];
+                            for (int keyIndex = 0; keyIndex < curvesValue[k].Count; keyIndex++)
                             {
-                                aux[j1] = curvesValue[k].ElementAt(j1).Key * x2Factor;
+                                scaledKeys[keyIndex] = curvesValue[k].ElementAt(keyIndex).Key * x2Factor;
                             }
-                            data.Append(aux, curvesValue[k].Values);
+                            data.Append(scaledKeys, curvesValue[k].Values);
                         }
 
                         // j ends as the last curve with this colour, and its name labels the
@@ -1085,11 +1083,11 @@ namespace ML.GraphManager
 
                     double minY = (double)sciChart.RenderableSeries[CurveIndex].DataSeries.YMin;
                     double maxY = (double)sciChart.RenderableSeries[CurveIndex].DataSeries.YMax;
-                    double diffrence = maxY - minY;
+                    double difference = maxY - minY;
 
                     // This pads by 5% of the Y span. A flat series gets no padding here.
-                    minY = minY - (diffrence * 0.05);
-                    maxY = maxY + (diffrence * 0.05); 
+                    minY = minY - (difference * 0.05);
+                    maxY = maxY + (difference * 0.05); 
 
                     sciChart.YAxes[CurveIndex].VisibleRange = new DoubleRange(minY, maxY);
                 }
@@ -1393,10 +1391,10 @@ namespace ML.GraphManager
             // dragged one.
             for (int j = 0; j < sliceModifier.VerticalLines.Count; j++)
             {
-                double toRoundValue = GetNearestCurveX((double)sliceModifier.VerticalLines[j].X1);
-                sliceModifier.VerticalLines[j].X1 = toRoundValue;
+                double snappedX = GetNearestCurveX((double)sliceModifier.VerticalLines[j].X1);
+                sliceModifier.VerticalLines[j].X1 = snappedX;
                 if (OnMarkerDrag != null)
-                    OnMarkerDrag(toRoundValue);
+                    OnMarkerDrag(snappedX);
             }
         }
 
@@ -1407,7 +1405,7 @@ namespace ML.GraphManager
         /// </summary>
         private double GetNearestCurveX(double hitPoint)
         {
-            var results = hitPoint;
+            var nearestX = hitPoint;
             try
             {
                 // Build a list of x coordinates for all the series in the chart
@@ -1429,15 +1427,15 @@ namespace ML.GraphManager
 
                 // prevIndex becomes 0 when nextIndex is 1, as well as when it is 0.
                 int prevIndex = nextIndex > 1 ? (nextIndex - 1) : 0;
-                var nearestX1 = hitPoint - xValues[prevIndex];
-                var nearestX2 = xValues[nextIndex] - hitPoint;
+                var distanceBelow = hitPoint - xValues[prevIndex];
+                var distanceAbove = xValues[nextIndex] - hitPoint;
                 // Ties go to the lower X value.
-                results = (nearestX1 <= nearestX2) ? xValues[prevIndex] : xValues[nextIndex];
+                nearestX = (distanceBelow <= distanceAbove) ? xValues[prevIndex] : xValues[nextIndex];
             }
             catch(NullReferenceException) { }
             catch(ArgumentOutOfRangeException) { }
 
-            return results;
+            return nearestX;
         }
 
         private Func<double[], double[], string[]> getMarkerMessages;
@@ -1485,8 +1483,8 @@ namespace ML.GraphManager
                 double xCoord = (double)vLine.X1;
                 ICoordinateCalculator<double> xCalc = sciChart.XAxes[0].GetCurrentCoordinateCalculator();
                 xCoord = xCalc.GetCoordinate(xCoord);
-                var ht = sciChart.RenderableSeries[0].VerticalSliceHitTest(new System.Windows.Point(xCoord, 0), true);
-                return sciChart.RenderableSeries[0].GetSeriesInfo(ht);
+                var hitTestInfo = sciChart.RenderableSeries[0].VerticalSliceHitTest(new System.Windows.Point(xCoord, 0), true);
+                return sciChart.RenderableSeries[0].GetSeriesInfo(hitTestInfo);
             }
             catch(NullReferenceException) { return null; }
             catch (ArgumentOutOfRangeException) { return null; }
@@ -1761,8 +1759,7 @@ namespace ML.GraphManager
         {
             try
             {
-                var curve = sciChart.SelectedRenderableSeries.FirstOrDefault();
-                return curve.DataSeries.SeriesName;
+                return sciChart.SelectedRenderableSeries.FirstOrDefault().DataSeries.SeriesName;
             }
             catch (NullReferenceException) { return null; }
             catch(ArgumentOutOfRangeException) { return null; }
@@ -1799,13 +1796,13 @@ namespace ML.GraphManager
 
         public void SetGraphColor(System.Drawing.Color graphBackgroundColor, System.Drawing.Color graphElementsColor)
         {
-            List<IRenderableSeries> swapRS = new List<IRenderableSeries>();
+            List<IRenderableSeries> curvesToRecolor = new List<IRenderableSeries>();
             foreach (IRenderableSeries curve in sciChart.RenderableSeries)
             {
                 // Curves stroked in the new background colour are recoloured so that they stay
                 // visible.
                 if (curve.Stroke == System.Windows.Media.Color.FromRgb(graphBackgroundColor.R, graphBackgroundColor.G, graphBackgroundColor.B))
-                    swapRS.Add(curve);
+                    curvesToRecolor.Add(curve);
             }
 
             // The theme switches only for the named colours Black and White. For Black, curves
@@ -1817,7 +1814,7 @@ namespace ML.GraphManager
                 foreach (IRenderableSeries curve in sciChart.RenderableSeries)
                 {
                     if (curve.Stroke == System.Windows.Media.Colors.SlateGray)
-                        swapRS.Add(curve);
+                        curvesToRecolor.Add(curve);
                 }
             }
             else if (graphBackgroundColor.Name == "White")
@@ -1826,20 +1823,20 @@ namespace ML.GraphManager
                 lightTheme = true;
             }
 
-            foreach (IRenderableSeries curve in swapRS)
+            foreach (IRenderableSeries curve in curvesToRecolor)
             {
                 curve.Stroke = System.Windows.Media.Color.FromRgb(graphElementsColor.R, graphElementsColor.G, graphElementsColor.B);
             }
 
         }
 
-        private void SetGraphTheme(string text)
+        private void SetGraphTheme(string themeName)
         {
-            GraphTheme d = ((GraphTheme)Enum.Parse(typeof(GraphTheme), text));
+            GraphTheme theme = ((GraphTheme)Enum.Parse(typeof(GraphTheme), themeName));
             // The theme index is the enum position, so the enum order must match
             // ThemeManager.AllThemes.
-            ThemeManager.SetTheme(sciChart, ThemeManager.AllThemes[Array.IndexOf(Enum.GetValues(typeof(GraphTheme)), d)]);
-            ThemeManager.SetTheme(sciChartOverview, ThemeManager.AllThemes[Array.IndexOf(Enum.GetValues(typeof(GraphTheme)), d)]);
+            ThemeManager.SetTheme(sciChart, ThemeManager.AllThemes[Array.IndexOf(Enum.GetValues(typeof(GraphTheme)), theme)]);
+            ThemeManager.SetTheme(sciChartOverview, ThemeManager.AllThemes[Array.IndexOf(Enum.GetValues(typeof(GraphTheme)), theme)]);
         }
 
         public void GetInitialGraphScale(ref double xMin, ref double xMax, ref double yMin, ref double yMax)
@@ -1887,17 +1884,17 @@ namespace ML.GraphManager
             xAxisShift = 0;
             yAxisShift = 0;
 
-            System.Windows.Size desired = this.sciChart.RenderSize;
+            System.Windows.Size renderSize = this.sciChart.RenderSize;
             // When the chart is narrower than the ratio needs, Y is padded; otherwise X is padded.
             if (this.sciChart.ActualWidth < this.sciChart.ActualHeight * AspectRatio)
             {
-                double tempHeigth = desired.Width / AspectRatio;
-                yAxisShift = Math.Abs((desired.Height - tempHeigth) / V_PARTITIONS) / 2;
+                double ratioHeight = renderSize.Width / AspectRatio;
+                yAxisShift = Math.Abs((renderSize.Height - ratioHeight) / V_PARTITIONS) / 2;
             }
             else
             {
-                double tempWidth = desired.Height * AspectRatio;
-                xAxisShift = Math.Abs((desired.Width - tempWidth) / H_PARTITIONS) / 2;
+                double ratioWidth = renderSize.Height * AspectRatio;
+                xAxisShift = Math.Abs((renderSize.Width - ratioWidth) / H_PARTITIONS) / 2;
             }
 
             xShift = xAxisShift;
@@ -1908,13 +1905,12 @@ namespace ML.GraphManager
         {
             try
             {
-                IRenderableSeries curve = GetCurve(curveName);
-                return curve.DataSeries.Count;
+                return GetCurve(curveName).DataSeries.Count;
             }
             catch (NullReferenceException) { return 0; }
         }
 
-        public void SetDensityOfPoints(int[,] SetDensityOfPoints, int smoothingWindow)
+        public void SetDensityOfPoints(int[,] densityOfPoints, int smoothingWindow)
         {
 
         }
@@ -2000,13 +1996,13 @@ namespace ML.GraphManager
                                 yMin = yMax;
                                 foreach (IRenderableSeries curve in VisibleCurves)
                                 {
-                                    List<double> aux = new List<double>();
+                                    List<double> positiveValues = new List<double>();
                                     foreach (double val in curve.DataSeries.YValues)
                                         if (val > 0)
-                                            aux.Add(val);
-                                    if (aux.Count > 0)
+                                            positiveValues.Add(val);
+                                    if (positiveValues.Count > 0)
                                     {
-                                        double minTemp = aux.Min();
+                                        double minTemp = positiveValues.Min();
                                         if (minTemp < yMin)
                                         {
                                             yMin = minTemp;
@@ -2077,7 +2073,7 @@ namespace ML.GraphManager
                     xMax = xMax + xRange * 0.02;
 
 
-                    sciChart.XAxes[0].VisibleRange = (IRange)new DoubleRange(xMin, xMax);
+                    sciChart.XAxes[0].VisibleRange = new DoubleRange(xMin, xMax);
 
                     try
                     {
@@ -2106,7 +2102,7 @@ namespace ML.GraphManager
                                 yMax = Math.Max(yMax, 1e-12);
                             }
 
-                            sciChart.YAxes[_YAxisIndex].VisibleRange = (IRange)new DoubleRange(yMin, yMax);
+                            sciChart.YAxes[_YAxisIndex].VisibleRange = new DoubleRange(yMin, yMax);
                         }
                     }
                     catch (NullReferenceException) { }
@@ -2171,30 +2167,25 @@ namespace ML.GraphManager
         /// Fits a size to the aspect ratio, where the ratio is width divided by height. With expand
         /// false, the result is the largest box of that ratio that fits inside the size. With
         /// expand true, it is the smallest box of that ratio that contains the size. Example: for
-        /// 400x300 at ratio 2, heightUsingWidth = 300*2 = 600 and widthUsingHeight = 400/2 = 200.
-        /// Shrinking gives min(600,400) by min(200,300), which is 400x200. The local names are the
-        /// reverse of what they hold: the first becomes the width and the second becomes the
-        /// height.
+        /// 400x300 at ratio 2, widthFromHeight = 300*2 = 600 and heightFromWidth = 400/2 = 200.
+        /// Shrinking gives min(600,400) by min(200,300), which is 400x200.
         /// </summary>
-        private System.Windows.Size SizeToRatio(System.Windows.Size size, double AspectRatio, bool expand)
+        private System.Windows.Size SizeToRatio(System.Windows.Size size, double aspectRatio, bool expand)
         {
-            double aspectRatio = AspectRatio;
-            double widthUsingHeight = size.Width / aspectRatio;
-            double heightUsingWidth = size.Height * aspectRatio;
+            double heightFromWidth = size.Width / aspectRatio;
+            double widthFromHeight = size.Height * aspectRatio;
 
             if (expand)
             {
-                heightUsingWidth = Math.Max(heightUsingWidth, size.Width);
-                widthUsingHeight = Math.Max(widthUsingHeight, size.Height);
+                widthFromHeight = Math.Max(widthFromHeight, size.Width);
+                heightFromWidth = Math.Max(heightFromWidth, size.Height);
             }
             else
             {
-                heightUsingWidth = Math.Min(heightUsingWidth, size.Width);
-                widthUsingHeight = Math.Min(widthUsingHeight, size.Height);
+                widthFromHeight = Math.Min(widthFromHeight, size.Width);
+                heightFromWidth = Math.Min(heightFromWidth, size.Height);
             }
-            // The width comes first here, taken from heightUsingWidth, and the height second,
-            // taken from widthUsingHeight.
-            return new System.Windows.Size(heightUsingWidth, widthUsingHeight);
+            return new System.Windows.Size(widthFromHeight, heightFromWidth);
         }
         #endregion
 
@@ -2262,22 +2253,21 @@ namespace ML.GraphManager
 
         private void Export_Click(object sender, RoutedEventArgs e)
         {
-            SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-            saveFileDialog1.Title = "Export Graph Capture";
-            saveFileDialog1.Filter = "bmp files (*.bmp)|*.bmp|png files (*.png)|*.png";
-            saveFileDialog1.FilterIndex = 2;
-            saveFileDialog1.DefaultExt = "png";
-            saveFileDialog1.RestoreDirectory = true;
-            saveFileDialog1.ShowDialog();
+            SaveFileDialog saveFileDialog = new SaveFileDialog();
+            saveFileDialog.Title = "Export Graph Capture";
+            saveFileDialog.Filter = "bmp files (*.bmp)|*.bmp|png files (*.png)|*.png";
+            saveFileDialog.FilterIndex = 2;
+            saveFileDialog.DefaultExt = "png";
+            saveFileDialog.RestoreDirectory = true;
+            saveFileDialog.ShowDialog();
             // A cancelled dialog leaves FileName empty, so nothing is saved.
-            if (saveFileDialog1.FileName != "")
+            if (saveFileDialog.FileName != "")
             {
                 try
                 {
-                    ExportType exportType;
                     // Any extension other than .bmp is saved as PNG.
-                    exportType = (System.IO.Path.GetExtension(saveFileDialog1.FileName).ToLower() == ".bmp") ? ExportType.Bmp : ExportType.Png;
-                    this.ExportToFile(saveFileDialog1.FileName, exportType);
+                    ExportType exportType = (System.IO.Path.GetExtension(saveFileDialog.FileName).ToLower() == ".bmp") ? ExportType.Bmp : ExportType.Png;
+                    this.ExportToFile(saveFileDialog.FileName, exportType);
                     System.Windows.Forms.MessageBox.Show("Graph Capture saved successfully");
                 }
                 catch (Exception)
@@ -2324,27 +2314,24 @@ namespace ML.GraphManager
             var colorBrush = new SolidColorBrush(color);
             // The new axis index is the count before Add, and it is returned so the caller can
             // address this axis.
-            int nCurves = sciChart.YAxes.Count;
+            int newAxisIndex = sciChart.YAxes.Count;
 
-            var tempAxis = new NumericAxis
+            var axis = new NumericAxis
             {
                 AxisTitle = name,
-                Id = getCurveYAxisId(nCurves),
+                Id = getCurveYAxisId(newAxisIndex),
                 AxisAlignment = AxisAlignment.Left,
                 TickTextBrush = colorBrush
             };
-            sciChart.YAxes.Add(tempAxis);
-            return nCurves;
+            sciChart.YAxes.Add(axis);
+            return newAxisIndex;
         }
 
         public void AddPoint(int CurveIndex, double x, double y)
         {
             try
             { 
-                var rs = sciChart.RenderableSeries[CurveIndex];
-                var ds = rs.DataSeries;
-                var xyds = (XyDataSeries<double, double>)ds;
-                xyds.Append(x, y);
+                ((XyDataSeries<double, double>)sciChart.RenderableSeries[CurveIndex].DataSeries).Append(x, y);
             }
             catch (ArgumentOutOfRangeException) { }
         }
@@ -2446,14 +2433,14 @@ namespace ML.GraphManager
                     // 1 of ids {Default,1,2,3} gives {Default,1,2}.
                     for (int i = yAxisId; i < sciChart.YAxes.Count; ++i)
                     {
-                        int temp = 0;
-                        if(!int.TryParse(sciChart.YAxes[i].Id, out temp))
+                        int axisNumber = 0;
+                        if(!int.TryParse(sciChart.YAxes[i].Id, out axisNumber))
                         {
                             continue;
                         }
-                        if (temp > yAxisId)
+                        if (axisNumber > yAxisId)
                         {
-                            sciChart.YAxes[i].Id = getCurveYAxisId(temp-1);
+                            sciChart.YAxes[i].Id = getCurveYAxisId(axisNumber-1);
                         }
                     }
 
@@ -2462,14 +2449,14 @@ namespace ML.GraphManager
                     // TryParse and are skipped.
                     for (int i = 0; i < sciChart.RenderableSeries.Count; ++i)
                     {
-                        int temp = 0;
-                        if (!int.TryParse(sciChart.RenderableSeries[i].YAxisId, out temp))
+                        int axisNumber = 0;
+                        if (!int.TryParse(sciChart.RenderableSeries[i].YAxisId, out axisNumber))
                         {
                             continue;
                         }
-                        if (temp > yAxisId)
+                        if (axisNumber > yAxisId)
                         {
-                            sciChart.RenderableSeries[i].YAxisId = getCurveYAxisId(temp - 1);
+                            sciChart.RenderableSeries[i].YAxisId = getCurveYAxisId(axisNumber - 1);
                         }
                     }
                 }
@@ -2498,11 +2485,11 @@ namespace ML.GraphManager
                 curve.YAxisId = getCurveYAxisId(style.YAxisIndex);
 
                 curve.Stroke = style.color;
-                var newData = curve.DataSeries as XyDataSeries<double, double>;
+                var existingData = curve.DataSeries as XyDataSeries<double, double>;
                 // Appending keeps the existing series and its sorted setting. Otherwise the data
                 // series is replaced.
                 if (Append)
-                    newData.Append(x, y);
+                    existingData.Append(x, y);
                 else
                 {
                     var data = new XyDataSeries<double> { AcceptsUnsortedData = !style.IsSorted };
@@ -2520,13 +2507,13 @@ namespace ML.GraphManager
               switch (style.annotationType)
               {
                 case AnnotationType.LineAndBoxAnnotation:
-                        var candle = new FastLineRenderableSeries() { DataSeries = data, Stroke = style.color };
-                        candle.PointMarker = GetPointMarker(PointShape.Square, style.color, style.Fill);
+                        var lineAndBoxSeries = new FastLineRenderableSeries() { DataSeries = data, Stroke = style.color };
+                        lineAndBoxSeries.PointMarker = GetPointMarker(PointShape.Square, style.color, style.Fill);
                         if (style.YAxisIndex != 0)
                         {
-                            candle.YAxisId = style.YAxisIndex.ToString();
+                            lineAndBoxSeries.YAxisId = style.YAxisIndex.ToString();
                         }
-                        sciChart.RenderableSeries.Add(candle);
+                        sciChart.RenderableSeries.Add(lineAndBoxSeries);
                         break;
                   case AnnotationType.LineSeries:
                   default:
@@ -2568,7 +2555,7 @@ namespace ML.GraphManager
                         sciChart.RenderableSeries.Add(fastMountain);
                         break;
                   case AnnotationType.BarSeries:
-                        var BarRenderableSeries = new StackedColumnRenderableSeries()
+                        var barSeries = new StackedColumnRenderableSeries()
                         {
                             Fill = style.Fill ? new SolidColorBrush(style.color): System.Windows.Media.Brushes.Transparent,
                             Stroke = style.color,
@@ -2581,9 +2568,9 @@ namespace ML.GraphManager
                         };
                         if (style.YAxisIndex != 0)
                         {
-                            BarRenderableSeries.YAxisId = style.YAxisIndex.ToString();
+                            barSeries.YAxisId = style.YAxisIndex.ToString();
                         }
-                        sciChart.RenderableSeries.Add(BarRenderableSeries);
+                        sciChart.RenderableSeries.Add(barSeries);
                       break;
               }
 
@@ -2738,28 +2725,28 @@ namespace ML.GraphManager
 
                     for (int i = yAxisId; i < sciChart.YAxes.Count; ++i)
                     {
-                        int temp = 0;
-                        if (!int.TryParse(sciChart.YAxes[i].Id, out temp))
+                        int axisNumber = 0;
+                        if (!int.TryParse(sciChart.YAxes[i].Id, out axisNumber))
                         {
                             continue;
                         }
-                        if (temp > yAxisId)
+                        if (axisNumber > yAxisId)
                         {
                             // This is the same renumbering as getCurveYAxisId, written inline.
-                            sciChart.YAxes[i].Id = (temp == 1) ? "DefaultAxisId" : (temp - 1).ToString();
+                            sciChart.YAxes[i].Id = (axisNumber == 1) ? "DefaultAxisId" : (axisNumber - 1).ToString();
                         }
                     }
 
                     for (int i = 0; i < sciChart.RenderableSeries.Count; ++i)
                     {
-                        int temp = 0;
-                        if (!int.TryParse(sciChart.RenderableSeries[i].YAxisId, out temp))
+                        int axisNumber = 0;
+                        if (!int.TryParse(sciChart.RenderableSeries[i].YAxisId, out axisNumber))
                         {
                             continue;
                         }
-                        if(temp>yAxisId)
+                        if(axisNumber>yAxisId)
                         {
-                            sciChart.RenderableSeries[i].YAxisId = (temp == 1) ? "DefaultAxisId" : (temp - 1).ToString();
+                            sciChart.RenderableSeries[i].YAxisId = (axisNumber == 1) ? "DefaultAxisId" : (axisNumber - 1).ToString();
                         }
                     }
                 }
@@ -2883,7 +2870,7 @@ namespace ML.GraphManager
                 bool isLogarithmicAxis = sciChart.YAxes[_YAxisIndex].IsLogarithmicAxis;
                 var yMin = double.MaxValue;
                 var yMax = double.MinValue;
-                var temp_xMin = (double)sciChart.XAxes[0].VisibleRange.Min;
+                var visibleXMin = (double)sciChart.XAxes[0].VisibleRange.Min;
                 // Only points at or to the right of the current visible X minimum are scanned. The
                 // loop runs backwards over each series.
                 if (isLogarithmicAxis)
@@ -2897,7 +2884,7 @@ namespace ML.GraphManager
                             var nCount= ds.Count;
                             for(int i= nCount-1; i>=0; --i)
                             {
-                                if(ds.XValues[i]>=temp_xMin)
+                                if(ds.XValues[i]>=visibleXMin)
                                 {
                                     var y = ds.YValues[i];
                                     // Non-positive values are ignored for the minimum on a log
@@ -2932,7 +2919,7 @@ namespace ML.GraphManager
                             int nCount = ds.Count;
                             for (int i = nCount - 1; i >= 0; --i)
                             {
-                                if (ds.XValues[i] >= temp_xMin)
+                                if (ds.XValues[i] >= visibleXMin)
                                 {
                                     var y = ds.YValues[i];
                                     if (y < yMin)
@@ -2971,7 +2958,7 @@ namespace ML.GraphManager
                         yMin = 0;
                         yMax = Math.Max(yMax, 1e-12);
                     }
-                    sciChart.YAxes[_YAxisIndex].VisibleRange = (IRange)new DoubleRange(yMin, yMax);
+                    sciChart.YAxes[_YAxisIndex].VisibleRange = new DoubleRange(yMin, yMax);
                 }
 
             }catch(NullReferenceException)
@@ -3034,7 +3021,7 @@ namespace ML.GraphManager
                 xMin = xMin - xRange * 0.02;
                 xMax = xMax + xRange * 0.02;
 
-                sciChart.XAxes[0].VisibleRange = (IRange)new DoubleRange(xMin, xMax);
+                sciChart.XAxes[0].VisibleRange = new DoubleRange(xMin, xMax);
 
                 
             }
@@ -3078,7 +3065,6 @@ namespace ML.GraphManager
                     yield return curve;
                 }
             }
-            yield break;
         }
 
         public IEnumerable<IRenderableSeries> GetAllCurvesStartingWith(string name)
@@ -3090,7 +3076,6 @@ namespace ML.GraphManager
                     yield return curve;
                 }
             }
-            yield break;
         }
 
         public IEnumerable<IRenderableSeries> GetAllCurvesEndingWith(string name)
@@ -3102,7 +3087,6 @@ namespace ML.GraphManager
                     yield return curve;
                 }
             }
-            yield break;
         }
 
         public IEnumerable<VerticalLineAnnotation> GetSelectedAnnotations()
@@ -3112,7 +3096,6 @@ namespace ML.GraphManager
                 if (line.IsSelected)
                     yield return line;
             }
-            yield break;
         }
 
         public IEnumerable<IRenderableSeries> GetVisibleCurves()
@@ -3124,7 +3107,6 @@ namespace ML.GraphManager
                     yield return curve;
                 }
             }
-            yield break;
         }
 
         public IEnumerable<IRenderableSeries> GetVisibleCurves(int yAxisIndex)
@@ -3137,7 +3119,6 @@ namespace ML.GraphManager
                     yield return curve;
                 }
             }
-            yield break;
         }
 
         public List<IRenderableSeries> GetCurves(int yAxisIndex)
